@@ -95,6 +95,8 @@ namespace UnityEngine
 			touching = now;
 		}
 
+		static float Snap(float f) { return Math.Abs(f) < 1e-5f ? 0 : f; }
+
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance)
 		{
 			RaycastHit hit;
@@ -117,7 +119,8 @@ namespace UnityEngine
 			{
 				Quaternion back = c.transform.rotation.inverse;
 				Vector3 o = back.Rotate(origin - c.transform.position), d = back.Rotate(dir), h = c.half;
-				float near = 0, far = best;
+				// A ray from within 1e-4 of a box counts as starting in it.
+				float near = 1e-4f, far = best;
 				int axis = -1;
 				for (int i = 0; i < 3 && near <= far; i++)
 				{
@@ -140,7 +143,9 @@ namespace UnityEngine
 				best = near;
 				hitInfo.collider = c;
 				hitInfo.point = origin + dir * near;
-				hitInfo.normal = c.transform.rotation.Rotate(Vector3.Axis(axis, d[axis] > 0 ? -1 : 1));
+				Vector3 n = c.transform.rotation.Rotate(Vector3.Axis(axis, d[axis] > 0 ? -1 : 1));
+				// A face turned by whole quarter turns keeps exact zeros.
+				hitInfo.normal = new Vector3(Snap(n.x), Snap(n.y), Snap(n.z));
 			}
 			return hitInfo.collider != null;
 		}
