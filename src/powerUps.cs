@@ -24,7 +24,7 @@ public class powerUps : MonoBehaviour {
 
 		AudioSource.PlayClipAtPoint(powerUpSound, transform.position,1.0F);
 			
-			collision.gameObject.SendMessage("addSeeds",1);
+			collision.gameObject.SendMessage("addScore",1);
 
 		}
 
