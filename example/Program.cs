@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	static bool force;
 
@@ -122,7 +122,7 @@ static class Program
 	}
 
 	// Level 3, the one gameFlowHandler reloads.
-	static void BuildLevel()
+	public static void BuildLevel()
 	{
 		GameObject char01 = Box("char01", "Player", 0, 1.5f, 0, 1, true);
 		char01.AddComponent<MoveCharacter>().moveWithForce = force;
@@ -149,7 +149,7 @@ static class Program
 		leshy.AddComponent<rotator>();
 
 		new GameObject("tileHolder");
-		GameObject safetyZone = Box("safetyZone", "Untagged", 0, 1, 0, 8, false);
+		GameObject safetyZone = Box("safetyZone", "Untagged", 0, 1, 0, 4, false);
 		safetyZone.layer = 10;
 		safetyZone.collider.isTrigger = true;
 
@@ -198,7 +198,7 @@ static class Program
 		zone.specialEventObject = Box("fallingTree", "Untagged", -4, 4, 3, 1, true);
 		zone.specialEventObject.rigidbody.isKinematic = true;
 
-		GameObject slope = Box("slope", "ground", 0, 1, 6, 1, false);
+		GameObject slope = Box("slope", "Untagged", 0, 1, 6, 1, false);
 		slope.transform.localScale = new Vector3(3, 1, 4);
 		slope.transform.eulerAngles = new Vector3(-15, 0, 0);
 
