@@ -159,7 +159,8 @@ public static class Program
 		level.enemyPrefab3 = Enemy("seeker", false, true, false);
 		level.enemyPrefab4 = Enemy("flyer", false, false, true);
 		level.humanPrefab = Scene.Prefab(Box("villager", "human", 0, 0, 0, 1, true));
-		level.itemPrefab1 = level.itemPrefab2 = Seed();
+		level.itemPrefab1 = Seed();
+		level.itemPrefab2 = Seed();
 		level.minePrefab = Scene.Prefab(Box("mine", "Enemy", 0, 0, 0, 0.6f, true));
 		level.groundPrefab1 = Scene.Prefab(Box("tile", "ground", 0, 0, 0, 2, false));
 		level.obstaclePrefab1 = Scene.Prefab(Box("rock", "obstacle", 0, 0, 0, 1, false));

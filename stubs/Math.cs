@@ -146,7 +146,7 @@ namespace UnityEngine
 
 	public struct Color
 	{
-		public float r, g, b, a;
+		internal float r, g, b, a;
 
 		public static Color red { get { return new Color { r = 1, a = 1 }; } }
 	}

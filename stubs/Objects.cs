@@ -200,7 +200,7 @@ namespace UnityEngine
 
 		public void Translate(Vector3 translation, Space relativeTo)
 		{
-			position = position + (relativeTo == Space.World ? translation : rotation.Rotate(translation));
+			position = position + translation;
 		}
 
 		// Degrees about the local axes.
@@ -210,7 +210,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum Space { World, Self }
+	public enum Space { World }
 	public enum ForceMode { Impulse }
 	public enum RigidbodyConstraints { None }
 

@@ -62,6 +62,7 @@ namespace UnityEngine
 			{
 				b.awoken = true;
 				Call(b, "Awake", null);
+				// Main holds a UnityScript file's top-level code, which runs as the object loads.
 				Call(b, "Main", null);
 			}
 			foreach (MonoBehaviour b in pending.Where(b => Runs(b)))
