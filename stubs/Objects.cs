@@ -124,9 +124,6 @@ namespace UnityEngine
 		public bool active { get { return gameObject.active; } set { gameObject.active = value; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Collider collider { get { return gameObject.collider; } }
-		public Renderer renderer { get { return gameObject.renderer; } }
-		public GUIText guiText { get { return gameObject.guiText; } }
-		public GUITexture guiTexture { get { return gameObject.guiTexture; } }
 
 		internal Component Copy() { return (Component)MemberwiseClone(); }
 	}
