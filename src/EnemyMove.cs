@@ -178,9 +178,9 @@ public class EnemyMove : MonoBehaviour {
 			Vector3 leftRayCast = adjustedPosition;
 			Vector3 rightRayCast = adjustedPosition;
 			
-			// Side rays are offset along world x, not the enemy's own right.
-			leftRayCast.x -= 1;
-			rightRayCast.x += 1;
+			// Side rays are offset along the enemy's own right.
+			leftRayCast -= transform.right;
+			rightRayCast += transform.right;
 			
 			if(blocked)
 			{
@@ -188,7 +188,7 @@ public class EnemyMove : MonoBehaviour {
 					&& hit.transform != transform
 					&& hit.transform != transformSource )
 				{
-					Debug.DrawRay(leftRayCast, hit.point, Color.red);
+					Debug.DrawLine(leftRayCast, hit.point, Color.red);
 					dir += hit.normal *  50.0f;
 				}
 				
@@ -197,7 +197,7 @@ public class EnemyMove : MonoBehaviour {
 					&& hit.transform != transform
 					&& hit.transform != transformSource )
 				{
-					Debug.DrawRay(rightRayCast, hit.point, Color.red);
+					Debug.DrawLine(rightRayCast, hit.point, Color.red);
 					dir += hit.normal *  50.0f;
 				}
 			}

@@ -55,9 +55,10 @@ public class ShotBuilder : MonoBehaviour {
 		var value_1 = 1;
 		var value_2 = 2;
 		
-		// ready is false from here until the wait at the end, including frames with no button
-		// held, where coolDown keeps its last value.
+		// ready is false from here until the wait at the end: the shot's firing rate, or none
+		// on a frame with no button held.
 		ready = false;
+		coolDown = 0;
 		
 		var shotDir = -1;
 

@@ -112,7 +112,7 @@ public class newLevelHandler : MonoBehaviour {
 			bool spawning = false;
 			RaycastHit tileHit = new RaycastHit();
 			Physics.Raycast(obstaclePos,-(Vector3.up),out tileHit, 20 );
-			if (tileHit.collider.gameObject.tag == "ground")
+			if (tileHit.collider != null && tileHit.collider.gameObject.tag == "ground")
 				spawning = true;
 			if (spawning) {
 				if (type == 0) {				
@@ -138,13 +138,14 @@ public class newLevelHandler : MonoBehaviour {
 
 		}
 		for(int i=0;i<numObstacles;i++) {
+			obstaclePos = new Vector3(Random.value*worldSizeX-worldSizeX/2,5,Random.value*worldSizeZ-worldSizeZ/2);
 			RaycastHit tileHit = new RaycastHit();
 			bool spawning = false;
 			Physics.Raycast(obstaclePos,-(Vector3.up),out tileHit, 20 );
 			if (tileHit.collider != null && tileHit.collider.gameObject.tag == "ground")
 				spawning = true;
 			if (spawning) {
-				obstaclePos = new Vector3(Random.value*worldSizeX-worldSizeX/2,1,Random.value*worldSizeZ-worldSizeZ/2);
+				obstaclePos.y = 1;
 				temp = (GameObject) Instantiate(decorationPrefab1,obstaclePos, this.transform.rotation);
 			}
 		}

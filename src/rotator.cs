@@ -49,7 +49,10 @@ public class rotator : MonoBehaviour {
 			if(surface_normal.x==0 && surface_normal.z==0)
 			{
 				if(transform.localEulerAngles!=Vector3.zero)
-				Debug.Log("ZEROING CHAR");
+				{
+					Debug.Log("ZEROING CHAR");
+					transform.localEulerAngles = Vector3.zero;
+				}
 			}
 			else
 			{

@@ -187,6 +187,7 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get { return localRotation.euler; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation.Rotate(Vector3.Axis(2, 1)); } }
 		public Vector3 up { get { return rotation.Rotate(Vector3.up); } }
+		public Vector3 right { get { return rotation.Rotate(Vector3.Axis(0, 1)); } }
 
 		public void LookAt(Transform target)
 		{

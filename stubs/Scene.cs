@@ -207,7 +207,6 @@ namespace UnityEngine
 		public static void Log(object message) { Console.WriteLine(message); }
 
 		// Nothing is drawn here.
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 }

@@ -98,4 +98,19 @@ public class LevelTests
 		Assert.NotEmpty(Tagged("ground"));
 		Assert.InRange(Tagged("Enemy").Length, 2, 11 + 3);
 	}
+
+	[Fact]
+	public void ANextStageOnTheOldTilesSkipsObstaclesOverItsPits()
+	{
+		newLevelHandler level = Level(3, 1, 1000);
+		level.endlessLevels = true;
+		Run(1);
+		level.enableGenerateTerrain = false;
+		for (int stage = 2; stage < 8; stage++)
+		{
+			level.spawnNewLevel();
+			Run(1);
+		}
+		Assert.Equal(7, level.currentStage);
+	}
 }

@@ -47,7 +47,7 @@ public class ObjectTests
 	}
 
 	[Fact]
-	public void RotatorTiltsTowardASlopeKeepsItOnFlatGroundAndResetsInTheAir()
+	public void RotatorTiltsTowardASlopeAndResetsOnFlatGroundAndInTheAir()
 	{
 		Box("slope", "ground", V(0, 0, 0), V(10, 1, 10), false).transform.eulerAngles = V(-15, 0, 0);
 		Box("flat", "ground", V(20, 0, 0), V(10, 1, 10), false);
@@ -55,11 +55,12 @@ public class ObjectTests
 		leshy.transform.position = V(0, 0.8f, 0);
 		leshy.AddComponent<rotator>();
 		Run(30);
-		float tilt = leshy.transform.localEulerAngles.x;
-		Assert.InRange(tilt, 346, 355);
+		Assert.InRange(leshy.transform.localEulerAngles.x, 346, 355);
 		leshy.transform.position = V(20, 0.8f, 0);
-		Run(5);
-		Assert.Equal(tilt, leshy.transform.localEulerAngles.x, 3);
+		Run(1);
+		Assert.Equal(Vector3.zero, leshy.transform.localEulerAngles);
+		leshy.transform.position = V(0, 0.8f, 0);
+		Run(30);
 		leshy.transform.position = V(50, 0.8f, 0);
 		Run(1);
 		Assert.Equal(Vector3.zero, leshy.transform.localEulerAngles);
