@@ -52,8 +52,8 @@ public class ShotBuilder : MonoBehaviour {
 	IEnumerator  buildShot()
 	{
 		// DAMAGE VALUES
-		var value_1 = 1;
-		var value_2 = 2;
+		var lightDamage = 1;
+		var heavyDamage = 2;
 		
 		// ready is false from here until the wait at the end: the shot's firing rate, or none
 		// on a frame with no button held.
@@ -92,16 +92,16 @@ public class ShotBuilder : MonoBehaviour {
 			switch (shotType)
 			{
 			case 0:						
-				newShot = new playerShot(shotPrefab1, shootSound1, (int)shotSpeed, 10, value_1, 1, false, .17f, 0, gameObject);
+				newShot = new playerShot(shotPrefab1, shootSound1, (int)shotSpeed, 10, lightDamage, 1, false, .17f, 0, gameObject);
 				break;
 			case 1:
-				newShot = new playerShot(shotPrefab2, shootSound1, (int)shotSpeed, 10, value_1,  5, true, .22f, 1, gameObject);
+				newShot = new playerShot(shotPrefab2, shootSound1, (int)shotSpeed, 10, lightDamage,  5, true, .22f, 1, gameObject);
 				break;
 			case 2:
-				newShot = new playerShot(shotPrefab3, shootSound1, (int)shotSpeed, 10, value_1,  1, false, .07f, 2, gameObject);
+				newShot = new playerShot(shotPrefab3, shootSound1, (int)shotSpeed, 10, lightDamage,  1, false, .07f, 2, gameObject);
 				break;
 			case 3:
-				newShot = new playerShot(shotPrefab4, shootSound1, (int)shotSpeed, 10, value_2,  1, false, .3f, 3, gameObject);
+				newShot = new playerShot(shotPrefab4, shootSound1, (int)shotSpeed, 10, heavyDamage,  1, false, .3f, 3, gameObject);
 				break;
 			}
 			
@@ -163,8 +163,8 @@ public class ShotBuilder : MonoBehaviour {
 					yForce = -5;
 				}		
 				
-				var degreesBetwen = 18;
-				var spread = (newShot.numBullets) * degreesBetwen;
+				var degreesBetween = 18;
+				var spread = (newShot.numBullets) * degreesBetween;
 				// The bullets are centred on the direction: 5 bullets at 18 degrees span 90, so
 				// start = basDir + 90 + 9.5 - 45.
 				var start = basDir + 90 + angleAdjust - spread / 2;
@@ -172,15 +172,15 @@ public class ShotBuilder : MonoBehaviour {
 				if(start < 0)
 					start = 360 + start;
 				
-				// preTheata is wrapped once, so it stays in 0..360 only while spread stays under
+				// preTheta is wrapped once, so it stays in 0..360 only while spread stays under
 				// 360.
-				var preTheata = start + i * degreesBetwen;
+				var preTheta = start + i * degreesBetween;
 				
-				if(preTheata >= 360)
-					preTheata -= 360;
+				if(preTheta >= 360)
+					preTheta -= 360;
 				
 				
-				var theta = 0.017453293f * preTheata;
+				var theta = Mathf.Deg2Rad * preTheta;
 				
 				var R = distFromChar;
 				
@@ -189,16 +189,16 @@ public class ShotBuilder : MonoBehaviour {
 				var x = R * (Mathf.Cos(theta));
 				var z = R * (Mathf.Sin(theta));
 				
-				// Turn Badic placement of bullet
+				// Turn Basic placement of bullet
 				newShot.shotInstances[i].transform.Translate (new Vector3( -x, 0,  -z), Space.World); 
 				
 				// Move it slightly up
 				newShot.shotInstances[i].transform.Translate (Vector3.up * 0.8f, Space.World); 
 				
-				preTheata -= 90;
-				if(preTheata > 180)
-					preTheata = -180 - (180 - preTheata);
-				newShot.shotInstances[i].transform.eulerAngles = new Vector3(0, -1 * preTheata  , 0);
+				preTheta -= 90;
+				if(preTheta > 180)
+					preTheta = -180 - (180 - preTheta);
+				newShot.shotInstances[i].transform.eulerAngles = new Vector3(0, -1 * preTheta  , 0);
 				
 				newShot.shotDirections[i] = new Vector3 (x, yForce, z);
 				newShot.shotDirections[i] = newShot.shotDirections[i].normalized;
@@ -206,8 +206,7 @@ public class ShotBuilder : MonoBehaviour {
 			
 			for(var i = 0; i < newShot.numBullets;  i++)
 			{
-				Vector3 shotDir3;
-				shotDir3 = new Vector3 ((-1) *  newShot.shotDirections[i].x, (-1) * newShot.shotDirections[i].y,  (-1) * newShot.shotDirections[i].z);						
+				Vector3 shotDir3 = new Vector3 ((-1) *  newShot.shotDirections[i].x, (-1) * newShot.shotDirections[i].y,  (-1) * newShot.shotDirections[i].z);						
 				// Uses the builder's shotSpeed, not the shot's myShotSpeed.
 				newShot.shotInstances[i].rigidbody.AddForce(shotDir3 * shotSpeed, ForceMode.Impulse);
 				

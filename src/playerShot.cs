@@ -35,15 +35,15 @@ public class playerShot {
 		lifeTime = time;
 		currentPlayer = plyr;
 		
-		// Both arrays are sized nmBull; numBullets must match them, since instiateBullets and the
+		// Both arrays are sized nmBull; numBullets must match them, since instantiateBullets and the
 		// firing loops index by it.
 		shotInstances = new GameObject[nmBull];
 		shotDirections = new Vector3[nmBull];
 		
-		instiateBullets();
+		instantiateBullets();
 	}
 	
-	public virtual void instiateBullets()
+	public virtual void instantiateBullets()
 	{
 		Vector3 vect = new Vector3(); 
 		
