@@ -19,7 +19,7 @@ public class MoveCharacter : MonoBehaviour {
 	private bool ready = true;
 	
 	// flat speed
-	private float veloctiy2D = 0.0f;
+	private float velocity2D = 0.0f;
 	
 	public bool moveWithForce;
 	
@@ -51,7 +51,6 @@ public class MoveCharacter : MonoBehaviour {
 	
 	void move2D()
 	{
-		bool goRight = true;
 		// Keyboard input:
 		buttonStateH = (int)Input.GetAxisRaw("Horizontal"); 
 		float moveV = Input.GetAxisRaw("Vertical"); 
@@ -130,21 +129,21 @@ public class MoveCharacter : MonoBehaviour {
 				// off ground it decays by 5% a frame.
 				if(Physics.Raycast(transform.position, -transform.up, .8f))
 					grounded = true;
-				else if(grounded == goRight)
+				else if(grounded == true)
 					grounded = false;
 				
 				
 				if(grounded)
-					veloctiy2D += 0.3f;
+					velocity2D += 0.3f;
 				else
-					veloctiy2D *= 0.95f;
+					velocity2D *= 0.95f;
 				
 				// velocity2D is clamped to 0..1 so it scales inputScale; from rest it reaches full
 				// speed after four grounded frames (0.3, 0.6, 0.9, 1).
-				if(veloctiy2D > 1)
-					veloctiy2D = 1;
-				if(veloctiy2D < 0)
-					veloctiy2D = 0;
+				if(velocity2D > 1)
+					velocity2D = 1;
+				if(velocity2D < 0)
+					velocity2D = 0;
 				
 				
 				if(trans_angle < 0)
@@ -152,14 +151,12 @@ public class MoveCharacter : MonoBehaviour {
 				
 				// Movement is in world space from raw axes, so facing does not affect direction; a
 				// diagonal moves about 1.41 times faster than a single axis.
-				transform.Translate(new Vector3((float)buttonStateH * inputScale * Time.deltaTime* veloctiy2D , 0.0f, moveV * inputScale * Time.deltaTime* veloctiy2D), Space.World);
+				transform.Translate(new Vector3(buttonStateH * inputScale * Time.deltaTime* velocity2D , 0.0f, moveV * inputScale * Time.deltaTime* velocity2D), Space.World);
 			}
 		}
 		
 		void move3D()
 		{
-			bool ff = true;
-			
 			// Speed is clamped before the new force is added, so the velocity can exceed maxSpeed
 			// by one moveForce step within a frame.
 			if(rigidbody.velocity.magnitude > maxSpeed)
@@ -178,7 +175,7 @@ public class MoveCharacter : MonoBehaviour {
 				pos.y = transform.position.y + .05f;
 				transform.position = pos;
 			}
-			else if(grounded == ff)
+			else if(grounded == true)
 			{
 				grounded = false;
 				// On leaving the ground, constraints are cleared and horizontal linear and angular
@@ -212,7 +209,7 @@ public class MoveCharacter : MonoBehaviour {
 			float trans_angle = Mathf.Atan2 (char_dir.x, char_dir.y) * 180/Mathf.PI;
 			
 			// Steering only happens while grounded, so airborne input is ignored.
-			if(char_dir.magnitude > 0 && grounded == ff)
+			if(char_dir.magnitude > 0 && grounded == true)
 			{
 				// AVAILABLE DIRECTIONS
 				
