@@ -41,14 +41,14 @@ public class EnemyMove : MonoBehaviour {
 		{
 			if(ready)
 			{
-				// setDir, setDir2 and setDirFlying clear ready until their wait ends, so only one
+				// setDir, setDirAvoiding and setDirFlying clear ready until their wait ends, so only one
 				// aiming coroutine runs; movement still applies every frame.
 				if(isFlying)
 					StartCoroutine(setDirFlying());
 				else if(useSimpleMove)
 					StartCoroutine(setDir());
 				else
-					StartCoroutine(setDir2());
+					StartCoroutine(setDirAvoiding());
 					
 			}
 			
@@ -140,7 +140,7 @@ public class EnemyMove : MonoBehaviour {
 		ready = true;
 	}
 	
-	IEnumerator setDir2()
+	IEnumerator setDirAvoiding()
 	{
 		ready = false;
 		
@@ -212,7 +212,7 @@ public class EnemyMove : MonoBehaviour {
 				transform.LookAt(transformSource);
 			
 			// Each retarget keeps a third of the velocity, which damps overshoot.
-			rigidbody.velocity = rigidbody.velocity / (float)3;
+			rigidbody.velocity = rigidbody.velocity / 3f;
 		}
 		// AI needs to move fast and not delay
 		yield return new WaitForSeconds (0.3f);
