@@ -30,8 +30,8 @@ public class PlayerHealth : MonoBehaviour {
 		
 		linkToGUI.guiText.text = "LIFE: " + life;
 	
-		GameObject thismyExplosionCopy11 = (GameObject)Instantiate (explosionPrefab, transform.position, transform.rotation);
-		Destroy( thismyExplosionCopy11, 1); 	
+		GameObject explosionCopy = (GameObject)Instantiate (explosionPrefab, transform.position, transform.rotation);
+		Destroy( explosionCopy, 1); 	
 		
 		Debug.Log("YOU DIED!!");
 	
@@ -41,17 +41,15 @@ public class PlayerHealth : MonoBehaviour {
 		
 		AudioSource.PlayClipAtPoint(dieSound, transform.position, 1f);
 		
-		GameObject go = null;
-		go = GameObject.Find("youLose");
+		GameObject youLose = GameObject.Find("youLose");
 		
-		go.guiTexture.enabled = true;
+		youLose.guiTexture.enabled = true;
 		
-		GameObject go2 = null;
-		go2 = GameObject.Find("restart");
+		GameObject restart = GameObject.Find("restart");
 		
-		go2.guiTexture.enabled = true;
+		restart.guiTexture.enabled = true;
 		
-		Destroy(go, 5);
+		Destroy(youLose, 5);
 		
 	}
 	
@@ -72,10 +70,10 @@ public class PlayerHealth : MonoBehaviour {
 	void takeHit(GameObject enemy)
 	{
 		// Knockback on contact
-		Vector3 dir2 = enemy.transform.forward * collisionForce;
+		Vector3 knockback = enemy.transform.forward * collisionForce;
 		// Small upward lift on the enemy-forward knockback.
-		dir2.y = dir2.y + 0.2f;
-		rigidbody.AddForce(dir2, ForceMode.Impulse);
+		knockback.y = knockback.y + 0.2f;
+		rigidbody.AddForce(knockback, ForceMode.Impulse);
 		
 		AudioSource.PlayClipAtPoint(getHitSound, transform.position, 1f);
 		

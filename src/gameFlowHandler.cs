@@ -55,10 +55,7 @@ public class gameFlowHandler : MonoBehaviour {
 	
 	void GameOver()
 	{
-		GameObject obj = null;
-		obj = GameObject.Find("gameOver");
-		
-		obj.guiTexture.enabled = true;
+		GameObject.Find("gameOver").guiTexture.enabled = true;
 	}
 	
 	void playerDeath()

@@ -78,9 +78,7 @@ public class zoneActivate : MonoBehaviour {
 	public void changeZoneTextures()
 	{
 
-		GameObject[] zones = null;
-		
-		zones = GameObject.FindGameObjectsWithTag(zoneID);
+		GameObject[] zones = GameObject.FindGameObjectsWithTag(zoneID);
 
 		foreach (GameObject obj in zones) {
 
@@ -116,9 +114,7 @@ public class zoneActivate : MonoBehaviour {
 		}
 
 
-		GameObject[] revealGroup = null;
-		
-		revealGroup = GameObject.FindGameObjectsWithTag(zoneID_reveal);
+		GameObject[] revealGroup = GameObject.FindGameObjectsWithTag(zoneID_reveal);
 
 
 		Debug.Log (revealGroup.Length);
