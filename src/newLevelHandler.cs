@@ -103,7 +103,7 @@ public class newLevelHandler : MonoBehaviour {
 		Debug.Log("Generating Obstacles");
 		// Count is 1 to 7. Seven happens only when Random.value is exactly 1.
 		int numObstacles = (int) Mathf.Max(Random.value*7,1);
-		GameObject temp = null;
+		GameObject obstacle = null;
 		Vector3 obstaclePos = new Vector3();
 		int type = 0;
 		for(int i=0;i<numObstacles;i++) {
@@ -117,23 +117,23 @@ public class newLevelHandler : MonoBehaviour {
 			if (spawning) {
 				if (type == 0) {				
 					obstaclePos.y = 1.43f;		
-					temp = (GameObject) Instantiate(obstaclePrefab1,obstaclePos, this.transform.rotation);
+					obstacle = (GameObject) Instantiate(obstaclePrefab1,obstaclePos, this.transform.rotation);
 				}
 				else if (type == 1) {
 					obstaclePos.y = 1.98f;		
-					temp = (GameObject) Instantiate(obstaclePrefab2,obstaclePos, this.transform.rotation);
+					obstacle = (GameObject) Instantiate(obstaclePrefab2,obstaclePos, this.transform.rotation);
 				}
 				else if (type == 2) {
 					obstaclePos.y = 1;		
-					temp = (GameObject) Instantiate(obstaclePrefab3,obstaclePos, this.transform.rotation);
+					obstacle = (GameObject) Instantiate(obstaclePrefab3,obstaclePos, this.transform.rotation);
 				}
 				else 
-					temp = (GameObject) Instantiate(obstaclePrefab4,obstaclePos, this.transform.rotation);
+					obstacle = (GameObject) Instantiate(obstaclePrefab4,obstaclePos, this.transform.rotation);
 
 				// Half of the obstacles are turned 90 degrees about the vertical axis.
 				int rot = (int)(Random.value*2);
 				if (rot == 1)
-					temp.transform.eulerAngles=new Vector3(0,90,0);
+					obstacle.transform.eulerAngles=new Vector3(0,90,0);
 			}
 
 		}
@@ -146,7 +146,7 @@ public class newLevelHandler : MonoBehaviour {
 				spawning = true;
 			if (spawning) {
 				obstaclePos.y = 1;
-				temp = (GameObject) Instantiate(decorationPrefab1,obstaclePos, this.transform.rotation);
+				Instantiate(decorationPrefab1,obstaclePos, this.transform.rotation);
 			}
 		}
 
@@ -155,7 +155,6 @@ public class newLevelHandler : MonoBehaviour {
 		Debug.Log("Generating Items");
 		// Count is 1 to maxItems. The mine loop below spawns the same number of mines.
 		int numItems = (int) Mathf.Max(Random.value*maxItems,1);
-		GameObject temp = null;
 		Vector3 powerUpPos = new Vector3();
 		int type = 0;
 		 
@@ -163,25 +162,24 @@ public class newLevelHandler : MonoBehaviour {
 			type = (int)(Random.value*2);
 			powerUpPos = new Vector3(Random.value*worldSizeX-worldSizeX/2,15,Random.value*worldSizeZ-worldSizeZ/2);
 			if (type == 0)	
-				temp = (GameObject) Instantiate(itemPrefab1,powerUpPos, this.transform.rotation);
+				Instantiate(itemPrefab1,powerUpPos, this.transform.rotation);
 			else 
-				temp = (GameObject) Instantiate(itemPrefab2,powerUpPos, this.transform.rotation);
+				Instantiate(itemPrefab2,powerUpPos, this.transform.rotation);
 		}
 		for(int i=0;i<numItems;i++) {
 			powerUpPos = new Vector3(Random.value*worldSizeX-worldSizeX/2,15,Random.value*worldSizeZ-worldSizeZ/2);			
-			temp = (GameObject) Instantiate(minePrefab,powerUpPos, this.transform.rotation);
+			Instantiate(minePrefab,powerUpPos, this.transform.rotation);
 		}
 
 	}
 		
 	public virtual void generateHumans() {
-		GameObject temp = null;
 		Vector3 humanPos = new Vector3();
 		// Count is 0 to maxHumans. maxHumans itself happens only when Random.value is exactly 1.
 		int randomHumanNumber = (int)(maxHumans*Random.value);
 		for(int i=0;i<randomHumanNumber;i++) {
 			humanPos = new Vector3(Random.value*worldSizeX-worldSizeX/2,15,Random.value*worldSizeZ-worldSizeZ/2);
-			temp = (GameObject) Instantiate(humanPrefab,humanPos, this.transform.rotation);
+			Instantiate(humanPrefab,humanPos, this.transform.rotation);
 
 		}
 	
@@ -197,7 +195,7 @@ public class newLevelHandler : MonoBehaviour {
 		numEnemies = Mathf.Min(numEnemies, currentStage*3+5);
 		GameObject tempChar = GameObject.Find("char01");
 		Vector3 enemyPosition = new Vector3();
-		GameObject temp = null;	
+		GameObject enemy = null;	
 		for(int i=0;i<numEnemies;i++) { 
 			enemyPosition = new Vector3(Random.value*worldSizeX-worldSizeX/2,15,Random.value*worldSizeZ-worldSizeZ/2);		
 			int sanity = 0;
@@ -218,7 +216,7 @@ public class newLevelHandler : MonoBehaviour {
 					Debug.Log("moved enemies from safetyZone:  " + sanity);
  
 			}
-			GameObject temp3 = null;
+			GameObject enemyPrefab = null;
 			float randomValue = Random.value;
 			// Stage 0 always gives 1.3, so only enemyPrefab1 appears. Through stage 3 the +0.3
 			// means enemyPrefab4 never appears, and enemyPrefab1 appears whenever the raw value
@@ -230,17 +228,17 @@ public class newLevelHandler : MonoBehaviour {
 				randomValue = randomValue + 0.3f; 
 			
 			if (randomValue>0.5f)
-				temp3 = enemyPrefab1;
+				enemyPrefab = enemyPrefab1;
 			else if (randomValue>0.35f)
-				temp3 = enemyPrefab2;
+				enemyPrefab = enemyPrefab2;
 			else if (randomValue>0.15f)
-				temp3 = enemyPrefab3;
+				enemyPrefab = enemyPrefab3;
 			else
-				temp3 = enemyPrefab4;
-			temp = (GameObject) Instantiate(temp3,enemyPosition,this.transform.rotation);
+				enemyPrefab = enemyPrefab4;
+			enemy = (GameObject) Instantiate(enemyPrefab,enemyPosition,this.transform.rotation);
 			// SendMessage expects a setTarget receiver on the spawned enemy.
-			temp.gameObject.SendMessage("setTarget",tempChar);	
-			enemiesList.Push(temp);
+			enemy.gameObject.SendMessage("setTarget",tempChar);	
+			enemiesList.Push(enemy);
 		}
 		
 	}
@@ -301,10 +299,9 @@ public class newLevelHandler : MonoBehaviour {
 	//clear all objects with a certain tag
 	public virtual void clearAllWithTag(string tag) {
 		
-		GameObject[] gos = null;
-		gos = GameObject.FindGameObjectsWithTag (tag);
-		foreach (GameObject ua in gos) 
-			Destroy(ua);
+		GameObject[] gos = GameObject.FindGameObjectsWithTag (tag);
+		foreach (GameObject go in gos) 
+			Destroy(go);
 
 	}
 	//destroy each individual tile
