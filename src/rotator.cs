@@ -10,17 +10,11 @@ public class rotator : MonoBehaviour {
 		RaycastHit hit;
 		Vector3 surface_normal = new Vector3();
 
-		RaycastHit hit2;
-		Vector3 surface_normal2 = new Vector3();
 	
 
 		bool touchingGround = false;
-		bool touchingGround2 = false;
 
-		float additionalDegrees = -999;
 
-		Vector3 point = new Vector3();
-		Vector3 point2 = new Vector3();
 
 
 		// Ray starts 0.3 ahead and 0.5 up, reaching 1.0 below the pivot before counting as
@@ -31,7 +25,6 @@ public class rotator : MonoBehaviour {
 			Debug.DrawLine(transform.position, hit.point, Color.red);
 			surface_normal = hit.normal;
 
-			point = hit.point;
 			touchingGround = true;
 
 			Debug.Log("HIT" +hit.collider.name+ "   ANGLE X: " + surface_normal.x+ "   ANGLE Z: "+surface_normal.z+ "  ANGLE Y: " + surface_normal.y);
@@ -59,9 +52,9 @@ public class rotator : MonoBehaviour {
 
 				// Drops the normal component from forward so the look direction lies along the
 				// slope.
-				var right = transform.forward - Vector3.Dot(transform.forward, surface_normal)*surface_normal;
+				var slopeForward = transform.forward - Vector3.Dot(transform.forward, surface_normal)*surface_normal;
 
-				var newRotation = Quaternion.LookRotation(right, surface_normal);
+				var newRotation = Quaternion.LookRotation(slopeForward, surface_normal);
 				
 				// Eases a fraction per frame: at 60 fps, deltaTime*2 is about 3% toward the slope.
 				transform.rotation = Quaternion.Slerp(transform.rotation, newRotation, Time.deltaTime*2);
